@@ -1,0 +1,71 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class oilTrigger : MonoBehaviour 
+{
+	
+	public virtual void Start()
+	{
+		Invoke ("destroyOil", 5);
+	}
+
+	public virtual void Update()
+	{
+		Vector3 targetScale = new Vector3(3, 1, 3);
+		// Lerp with t = Time.deltaTime closes that fraction of the remaining gap each frame, about
+		// 1/60 at 60 fps. The slick grows fast at first and then eases toward 3 x 1 x 3.
+		gameObject.transform.localScale = Vector3.Lerp(gameObject.transform.localScale, targetScale, Time.deltaTime );
+	}
+	
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "_policeCar" || other.tag == "_swat" || other.tag == "_armyJeep")
+		{
+			// Values are read before being zeroed so resetValues can restore them. The police car
+			// loses grip and speed for 1 second, swat and army jeep for 0.5 seconds.
+			float frontSidewaysGrip = ((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip;
+			float rearSidewaysGrip =  ((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip;
+			float maxSpeed = ((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed;
+			
+			if (other.tag == "_policeCar")
+			{
+				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
+				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
+				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
+				StartCoroutine(resetValues(1f, other, frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+			}
+			if (other.tag == "_swat")
+			{
+				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
+				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
+				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
+				StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+			}
+			if (other.tag == "_armyJeep")
+			{
+				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
+				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
+				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
+				StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+			}
+		}
+	}
+
+	public virtual IEnumerator resetValues(float waitTime, Collider other, float frontGrip, float backGrip, float speedMax)
+	{
+		// This coroutine runs on the slick, so Destroy in destroyOil ends any wait still pending.
+		yield return new WaitForSeconds(waitTime);
+		((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = frontGrip;
+		((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = backGrip;
+		((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = speedMax;
+	}
+
+	public virtual void destroyOil()
+	{
+		Destroy(transform.gameObject);
+	}
+	public virtual void Main(){}
+}
