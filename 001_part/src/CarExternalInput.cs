@@ -294,8 +294,8 @@ public partial class CarExternalInput : MonoBehaviour
 				if (myTouches[i].position.x < Screen.width /2 && gameStarted)
 				{
 					//turn left
-					if (rb.velocity.magnitude >= 15)m_CarControl.steerInput = -motorPower[carNr]*0.5f;
-					else m_CarControl.steerInput = -motorPower[carNr]*0.8f;
+					if (rb.velocity.magnitude >= 15)m_CarControl.steerInput = -motorPower2[carNr]*0.5f;
+					else m_CarControl.steerInput = -motorPower2[carNr]*0.8f;
 					
 					//if going to fast it will turn the steering of the car so it will have more stability to the turn, breaks
 					m_CarControl.brakeInput = motorPower2[carNr]*0.2f * (1/brakeMultiplier);
@@ -310,8 +310,8 @@ public partial class CarExternalInput : MonoBehaviour
 				if (myTouches[i].position.x > Screen.width / 2 && gameStarted)
 				{
 					//turn right
-					if (rb.velocity.magnitude >= 15)m_CarControl.steerInput = motorPower[carNr]*0.5f;
-					else m_CarControl.steerInput = motorPower[carNr]*0.8f;
+					if (rb.velocity.magnitude >= 15)m_CarControl.steerInput = motorPower2[carNr]*0.5f;
+					else m_CarControl.steerInput = motorPower2[carNr]*0.8f;
 					
 					//if going to fast it will turn the steering of the car so it will have more stability to the turn, breaks
 					m_CarControl.brakeInput = motorPower2[carNr]*0.2f * (1/brakeMultiplier);

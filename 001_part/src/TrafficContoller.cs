@@ -208,9 +208,9 @@ public class TrafficContoller : MonoBehaviour
 
 	public  virtual void checkHealth()
 	{
-		// With the settings preference at 0, emission is never changed, but the destruction check
-		// below still runs.
-		if (particles != 0)
+		// Only with the settings preference at 0 (full effects) is emission changed, but the
+		// destruction check below always runs.
+		if (particles == 0)
 		{
 			// Bands by health fraction: below 0.1 only F, below 0.25 only B, below 0.5 only W,
 			// otherwise none. For example, 30 of 100 gives 0.3, the W pair.
@@ -273,7 +273,7 @@ public class TrafficContoller : MonoBehaviour
 		// 2 * 2 * 15 = 60.
 		if (other.relativeVelocity.magnitude > 10)
 		{
-			if (other.gameObject.tag == "_policerCar")
+			if (other.gameObject.tag == "_policeCar")
 			{
 				carHealth -= damageConstant * 0.8f * other.relativeVelocity.magnitude;
 				checkHealth();

@@ -13,6 +13,7 @@ public class admobScript : MonoBehaviour
 	}
 
     public void Start() {
+        RequestBanner();
         RequestInterstitial();
     }
 

@@ -429,5 +429,11 @@ public class carSelector : MonoBehaviour
 			}
 
 		}
+		// Only an owned car is stored for the game, which reads it from the same prefs.
+		if((collection==0 && key[selectedCar]) || (collection==1 && key2[selectedCar]) || (collection==2 && key3[selectedCar]))
+		{
+			PlayerPrefs.SetInt("car",selectedCar);
+			PlayerPrefs.SetInt("collection",collection);
+		}
 	}
 }

@@ -68,10 +68,9 @@ public class eventManager : MonoBehaviour
 				{
 					Touch touch=Input.GetTouch (i);
 					// The tap must land between the side margins of X/7+Y/50 or above a bottom
-					// band, so it does not count taps on the corner buttons. The right margin is
-					// measured from Y, not X.
+					// band, so it does not count taps on the corner buttons.
 					if(touch.phase == TouchPhase.Began &&
-					   ((touch.position.x> X/7+Y/50  && touch.position.x<Y-(X/7+Y/50))  ||
+					   ((touch.position.x> X/7+Y/50  && touch.position.x<X-(X/7+Y/50))  ||
 						touch.position.y> X/14+Y/50) 
 						&& GUIObject.GetComponent<GUIScript>().settings==false && GUIObject.GetComponent<GUIScript>().everPlayMenu==false)
 					{

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Manages the surroundings; eventManager marks the run as started here.
+/// </summary>
+public class omgevingManager : MonoBehaviour
+{
+	public bool gameStarted;
+}
