@@ -34,6 +34,9 @@ namespace UnityEngine
 		public static bool QuitRequested;
 
 		public static void Register(string scene, Action build) => scenes[scene] = build;
+		/// <summary>The active objects, and an object's components, for the host's own listings.</summary>
+		public static IEnumerable<GameObject> Objects => objects.Where(o => o.activeInHierarchy).ToList();
+		public static IEnumerable<Component> Components(GameObject o) => o.components.ToList();
 		public static void Prefab(GameObject template) { template.prefab = true; }
 
 		public static void Down(int finger, float x, float y) => fingers[finger] = new Touch { fingerId = finger, position = new Vector2(x, y), phase = TouchPhase.Began };
@@ -95,16 +98,16 @@ namespace UnityEngine
 				keys.Clear();
 
 				foreach (MonoBehaviour b in Behaviours())
-					if (!b.started && b.enabled) { b.started = true; Call(b, "Start", null); }
+					if (!b.started && Live(b)) { b.started = true; Call(b, "Start", null); }
 				float delta = Time.deltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				for (fixedTime += delta; fixedTime >= Time.fixedDeltaTime - 1e-6f; fixedTime -= Time.fixedDeltaTime)
 				{
-					foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled) Call(b, "FixedUpdate", null);
+					foreach (MonoBehaviour b in Behaviours()) if (b.started && Live(b)) Call(b, "FixedUpdate", null);
 					Physics.Step();
 				}
 				Time.deltaTime = delta;
-				foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled) Call(b, "Update", null);
+				foreach (MonoBehaviour b in Behaviours()) if (b.started && Live(b)) Call(b, "Update", null);
 				foreach (var inv in invokes.Where(i => Time.time >= i.due - 1e-5f).OrderBy(i => i.due).ToList())
 				{
 					invokes.Remove(inv);
@@ -116,7 +119,7 @@ namespace UnityEngine
 					else if (r.frame != frame && Time.time >= r.wakeAt - 1e-5f) Advance(r);
 				}
 				Gui.Clear();
-				foreach (MonoBehaviour b in Behaviours()) if (b.enabled) Call(b, "OnGUI", null);
+				foreach (MonoBehaviour b in Behaviours()) if (Live(b)) Call(b, "OnGUI", null);
 
 				foreach (Touch t in Input.touches)
 				{
@@ -142,6 +145,9 @@ namespace UnityEngine
 			}
 			else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
 		}
+
+		// still enabled and active when its turn comes, after what ran before it this frame
+		static bool Live(MonoBehaviour b) => b.enabled && !b.Dead && b.gameObject.activeInHierarchy;
 
 		static GameObject Root(GameObject o) => o.transform.parentT == null ? o : Root(o.transform.parentT.gameObject);
 
