@@ -196,7 +196,7 @@ public static class Scenes
 		cop.policeMesh = Model("policeMesh", police.transform, cop.startTex).gameObject;
 		cop.startHealth = cop.carHealth = 300;
 		cop.damageConstant = 1;
-		cop.motorPower = new[] { 1f };
+		cop.motorPower = new[] { 0.5f };
 		cop.car = cop.car2 = cop.car3 = new Transform[0];
 		cop.vonkjes = new ParticleSystem[0];
 		AllParticles(cop);

@@ -12,7 +12,7 @@ public class CarControl : MonoBehaviour
 	public float frontSidewaysGrip = 1, rearSidewaysGrip = 1;
 
 	// at motor 1 the top speed is Acceleration / Drag = 30
-	const float Acceleration = 12, Drag = 0.4f, BrakeDeceleration = 8, BrakeHold = 35, SteerDegrees = 3, GripDamping = 10;
+	const float Acceleration = 12, Drag = 0.4f, BrakeDeceleration = 8, BrakeHold = 65, SteerDegrees = 3, GripDamping = 10;
 
 	static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z).normalized;
 
