@@ -199,6 +199,7 @@ public static class Scenes
 		cop.motorPower = new[] { 0.5f };
 		cop.car = cop.car2 = cop.car3 = new Transform[0];
 		cop.vonkjes = new ParticleSystem[0];
+		Box(Make("policeTrigger", "policeCar", police.transform), new Vector3(1.6f, 1, 2.6f), true);
 		AllParticles(cop);
 		police.SetActive(false);
 
@@ -239,7 +240,10 @@ public static class Scenes
 		GameObject coins = Make("coins");
 		coins.AddComponent<animalScript>().munt = Enumerable.Range(0, 3).Select(i => Make("munt" + i, parent: coins.transform, position: new Vector3(-5, 1, 10 + 2 * i)).transform).ToArray();
 		GameObject sparks = Make("sparks");
-		sparks.AddComponent<ParticleSystem>().Play();
+		ParticleSystem finished = sparks.AddComponent<ParticleSystem>();
+		finished.loop = false;
+		finished.duration = 1;
+		finished.Play();
 		sparks.AddComponent<destroyParticles>();
 
 		GameObject omgeving = Make("omgevingManager");
