@@ -246,6 +246,7 @@ public class CarTests : GameTest
 		traffic.GetComponent<TrafficContoller>().carHealth = -1;
 		traffic.GetComponent<TrafficContoller>().checkHealth();
 		Assert.Equal(score + 10, Gui.score);
+		Assert.Equal("black", traffic.GetComponent<TrafficContoller>().policeMesh.renderer.material.mainTexture.name);
 		Host.Run(5.1f);
 		Assert.False(traffic.activeInHierarchy);
 

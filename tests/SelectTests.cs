@@ -60,6 +60,10 @@ public class SelectTests : GameTest
 		Host.Run(1);
 		Assert.Equal(15, Selector.selectedCar);
 		Assert.Equal(selected, PlayerPrefs.GetInt("car"));
+		Host.Load("bootScene");
+		Host.Step();
+		Assert.Equal(selected, Player.carNr);
+		Assert.True(Player.car2[selected].gameObject.activeInHierarchy);
 	}
 
 	[Fact]
