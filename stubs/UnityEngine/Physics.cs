@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float mass = 1, drag;
-		public bool useGravity = true, isKinematic;
 		public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime / mass;
 		/// <summary>Linear fall-off to the radius; the centre is lowered by the upwards modifier to lift the body.</summary>
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier)
@@ -86,7 +85,7 @@ namespace UnityEngine
 		{
 			float dt = Time.fixedDeltaTime;
 			List<Collider> colliders = Colliders();
-			foreach (Rigidbody rb in Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null && !r.isKinematic).ToList())
+			foreach (Rigidbody rb in Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToList())
 			{
 				Collider own = rb.GetComponent<Collider>();
 				Collider floor = own == null ? null : colliders.FirstOrDefault(c => !c.isTrigger && c.attachedRigidbody != rb && Above(own, c));
@@ -95,7 +94,7 @@ namespace UnityEngine
 					rb.velocity.y = 0;
 					rb.transform.position += new Vector3(0, floor.Max.y - own.Min.y, 0);
 				}
-				else if (rb.useGravity) rb.velocity += gravity * dt;
+				else rb.velocity += gravity * dt;
 				rb.velocity = rb.velocity * Math.Max(0, 1 - rb.drag * dt);
 				rb.transform.position += rb.velocity * dt;
 			}
