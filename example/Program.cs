@@ -31,7 +31,7 @@ for (int next = 0; clock < end && !Host.QuitRequested; clock += 1f / 60)
 			case "up": Host.Up(int.Parse(e[2])); break;
 			case "key": Host.Press(Enum.Parse<KeyCode>(e[2])); break;
 			case "send": Find(e[2])?.SendMessage(e[3], e.Length > 4 ? Arg(e[4]) : null); break;
-			case "slider": Find(e[2]).GetComponent<Slider>().value = Number(e[3]); break;
+			case "slider": if (Find(e[2]) is GameObject o) o.GetComponent<Slider>().value = Number(e[3]); break;
 			case "show": shows.Add(e); break;
 			default: Console.WriteLine("unknown command: " + string.Join(" ", e)); break;
 		}
