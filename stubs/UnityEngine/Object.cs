@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -35,8 +34,6 @@ namespace UnityEngine
 		public Transform transform;
 
 		public GameObject(string name = "GameObject") { this.name = name; AddComponent<Transform>(); Host.objects.Add(this); }
-		public GameObject gameObject => this;
-		internal override bool Dead => destroyed;
 		public bool activeInHierarchy => activeSelf && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool active => activeInHierarchy;
 		public void SetActive(bool value)
