@@ -80,7 +80,7 @@ namespace UnityEngine
 			finally { loading = false; }
 			foreach (GameObject o in objects.ToList())
 				if (o.activeInHierarchy)
-					foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToList()) Wake(b);
+					foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList()) Wake(b);
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnLevelWasLoaded", null);
 		}
 
