@@ -37,7 +37,7 @@ for (int next = 0; clock < end && !Host.QuitRequested; clock += 1f / 60)
 		}
 	}
 	Host.Step();
-	foreach (string[] e in shows) Show(e.Length > 2 ? e[2] : null);
+	foreach (string[] e in shows) Show(e.Length > 2 ? string.Join(" ", e[2..]) : null);
 }
 PlayerPrefs.Save();
 return 0;
@@ -56,20 +56,24 @@ static GameObject Find(string name)
 
 static void Show(string name)
 {
-	Console.WriteLine($"--- {Time.time:F2} gui: " + string.Join(" | ", Host.Gui.Select(t => $"\"{t}\"")));
+	Console.WriteLine($"--- {Time.time:F2} volume {AudioListener.volume:F2} step {Time.fixedDeltaTime:F2} gui: " + string.Join(" | ", Host.Gui.Select(t => $"\"{t}\"")));
 	foreach (Rigidbody rb in Host.Objects.Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null))
 		Console.WriteLine($"    {rb.name} at {rb.transform.position} speed {rb.velocity.magnitude:F1}");
 	GameObject o = name == null ? null : Find(name);
 	if (o == null) return;
-	foreach (MonoBehaviour b in Host.Components(o).OfType<MonoBehaviour>())
-		Console.WriteLine($"    {b.GetType().Name}: " + string.Join(", ", b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
-			.Where(f => f.DeclaringType != typeof(Behaviour) && f.DeclaringType != typeof(Component)).Select(f => f.Name + "=" + Describe(f.GetValue(b)))));
+	Console.WriteLine($"    {o.name} at {o.transform.position} rotation {o.transform.eulerAngles} scale {o.transform.lossyScale}");
+	foreach (Component c in Host.Components(o).Where(c => c is not Transform))
+		Console.WriteLine($"    {c.GetType().Name}: " + string.Join(", ", c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
+			.Where(m => m.DeclaringType != typeof(Behaviour) && m.DeclaringType != typeof(Component) && m.DeclaringType != typeof(UnityEngine.Object)
+				&& (m is FieldInfo || m is PropertyInfo p && p.GetIndexParameters().Length == 0))
+			.Select(m => m.Name + "=" + Describe(m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c)))));
 }
 
 static string Describe(object v) => v switch
 {
 	null => "null",
-	Array a => $"[{a.Length}]",
+	System.Collections.ICollection a => $"[{a.Count}]",
+	Material m => Describe(m.mainTexture),
 	UnityEngine.Object o => o ? o.name : "null",
 	float f => f.ToString("0.##", CultureInfo.InvariantCulture),
 	_ => v.ToString(),
