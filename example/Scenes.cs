@@ -239,12 +239,9 @@ public static class Scenes
 		roadblock.AddComponent<disableRoadblock>();
 		GameObject coins = Make("coins");
 		coins.AddComponent<animalScript>().munt = Enumerable.Range(0, 3).Select(i => Make("munt" + i, parent: coins.transform, position: new Vector3(-5, 1, 10 + 2 * i)).transform).ToArray();
-		GameObject sparks = Make("sparks");
-		ParticleSystem finished = sparks.AddComponent<ParticleSystem>();
-		finished.loop = false;
-		finished.duration = 1;
-		finished.Play();
-		sparks.AddComponent<destroyParticles>();
+		ParticleSystem sparks = Particles("sparks", null, false);
+		sparks.Play();
+		sparks.gameObject.AddComponent<destroyParticles>();
 
 		GameObject omgeving = Make("omgevingManager");
 		omgeving.AddComponent<omgevingManager>();

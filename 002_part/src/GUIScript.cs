@@ -62,10 +62,8 @@ public class GUIScript : MonoBehaviour {
 		if (!hideGui) {
 			GUI.Box(new Rect(X / 50, Y / 50, X / 4, Y / 12), "Score: " + score, styleScore);
 			GUI.Box(new Rect(X - X / 4 - X / 50, Y / 50, X / 4, Y / 12), "Stars: " + sterren, styleScore);
-			if (GameOver) {
-				GUI.Box(new Rect(-X / 100, Y / 2 - Y / 20, X * 1.05f, Y / 10), gameOverText, styleMsg);
-			} else if (paused) {
-				GUI.Box(new Rect(-X / 100, Y / 2 - Y / 20, X * 1.05f, Y / 10), "paused", styleMsg);
+			if (GameOver || paused) {
+				GUI.Box(new Rect(-X / 100, Y / 2 - Y / 20, X * 1.05f, Y / 10), GameOver ? gameOverText : "paused", styleMsg);
 			}
 			if (loading) {
 				GUI.Box(new Rect(-X / 100, Y - Y / 5, X * 1.05f, Y / 10), "loading", styleMsg);

@@ -1,7 +1,6 @@
 // Stand-in for the mobile ads plug-in: no ad network here. A load raises AdLoaded, Show raises
 // AdOpened then AdClosed, and each request keeps whether it was tagged child-directed.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -27,9 +26,8 @@ namespace GoogleMobileAds.Api
 		public class Builder
 		{
 			readonly AdRequest request = new AdRequest();
-			readonly List<string> devices = new List<string>(), keywords = new List<string>();
-			public Builder AddTestDevice(string id) { devices.Add(id); return this; }
-			public Builder AddKeyword(string keyword) { keywords.Add(keyword); return this; }
+			public Builder AddTestDevice(string id) => this;
+			public Builder AddKeyword(string keyword) => this;
 			public Builder SetGender(Gender gender) => this;
 			public Builder SetBirthday(DateTime birthday) => this;
 			public Builder TagForChildDirectedTreatment(bool tag) { request.childDirected = tag; return this; }

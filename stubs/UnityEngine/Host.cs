@@ -78,9 +78,7 @@ namespace UnityEngine
 			loading = true;
 			try { scenes[scene](); }
 			finally { loading = false; }
-			foreach (GameObject o in objects.ToList())
-				if (o.activeInHierarchy)
-					foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList()) Wake(b);
+			foreach (MonoBehaviour b in Behaviours().Where(b => !b.awoken && b.gameObject.activeInHierarchy)) Wake(b);
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnLevelWasLoaded", null);
 		}
 
