@@ -224,8 +224,18 @@ public class CarTests : GameTest
 		Host.Run(1);
 		Assert.Equal(40, police.maxSpeed);
 		Assert.Equal(1, police.rearSidewaysGrip);
-		Host.Run(2);
+
+		// driving onto the slick again while still slowed, and in the slick's last second
+		System.Action enter = () => { police.transform.position += Vector3.up * 5; Host.Step(2); police.transform.position = slick.transform.position; Host.Step(2); };
+		enter();
+		enter();
+		Host.Run(1.1f);
+		Assert.Equal(40, police.maxSpeed);
+		enter();
+		Assert.Equal(0, police.maxSpeed);
+		Host.Run(1);
 		Assert.False(slick);
+		Assert.Equal(40, police.maxSpeed);
 	}
 
 	[Fact]

@@ -786,7 +786,7 @@ public partial class CarExternalInput : MonoBehaviour
 			foreach (GameObject police in policeCars)
 			{
 				//if the distance between the policecar and the player is smaller than 3
-				if (Vector3.Distance(gameObject.transform.position,police.transform.position) < 3 && !((CarExternalInput)police.GetComponent(typeof(CarExternalInput))).carDestroyed)
+				if (Vector3.Distance(gameObject.transform.position,police.transform.position) < 3 && !((CarExternalInput)police.GetComponent(typeof(CarExternalInput))).carDestroyed && !GameOver)
 				{
 					//if the player is the bus and the rocket is not launched yet
 					if (carNr ==28 && carCollection == 1 && !launchedRocket)
@@ -906,6 +906,7 @@ public partial class CarExternalInput : MonoBehaviour
 				//blacken the car colour
 				if (carCollection ==  0)((Component)car[carNr]).gameObject.renderer.material.mainTexture = blackTex;
 				else if (carCollection ==  1)((Renderer)((Component)car2[carNr]).gameObject.GetComponentInChildren(typeof(Renderer))).material.mainTexture = blackTex;
+				else if (carCollection ==  2)((Component)car3[carNr]).gameObject.renderer.material.mainTexture = blackTex;
 				
 				
 				

@@ -29,34 +29,36 @@ public class oilTrigger : MonoBehaviour
 			float frontSidewaysGrip = ((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip;
 			float rearSidewaysGrip =  ((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip;
 			float maxSpeed = ((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed;
+			// A car still on a slick has them zeroed already; its running reset brings them back.
+			if (maxSpeed == 0) return;
 			
 			if (other.tag == "_policeCar")
 			{
 				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
 				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
 				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
-				StartCoroutine(resetValues(1f, other, frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+				((CarControl)other.GetComponent(typeof(CarControl))).StartCoroutine(resetValues(1f, other, frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
 			}
 			if (other.tag == "_swat")
 			{
 				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
 				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
 				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
-				StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+				((CarControl)other.GetComponent(typeof(CarControl))).StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
 			}
 			if (other.tag == "_armyJeep")
 			{
 				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
 				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
 				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
-				StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+				((CarControl)other.GetComponent(typeof(CarControl))).StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
 			}
 		}
 	}
 
 	public virtual IEnumerator resetValues(float waitTime, Collider other, float frontGrip, float backGrip, float speedMax)
 	{
-		// This coroutine runs on the slick, so Destroy in destroyOil ends any wait still pending.
+		// This coroutine runs on the car, so it still ends after the slick is destroyed.
 		yield return new WaitForSeconds(waitTime);
 		((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = frontGrip;
 		((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = backGrip;
