@@ -138,7 +138,7 @@ public class WorldTests : GameTest
 	{
 		LoadGame();
 		Transform coin = Obj("munt0").transform;
-		Assert.True(RunUntil(() => coin.position.y > 1.2f, 1));
+		Assert.True(RunUntil(() => coin.position.y > 1.2f, 2));
 		Assert.True(RunUntil(() => coin.position.y < 0.9f, 1));
 	}
 

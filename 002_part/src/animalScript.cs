@@ -12,9 +12,9 @@ float muntYtarget;
 	}
 	
 	void Update () {
+        target = Mathf.Lerp(target, muntYtarget, Time.deltaTime * 5);
         for ( int i = 0; i < munt.Length; i++)
         {
-            target = Mathf.Lerp(target, muntYtarget, Time.deltaTime * 5);
             munt[i].transform.position = new Vector3 (munt[i].transform.position.x, target, munt[i].transform.position.z);
         }
 	}

@@ -21,6 +21,7 @@ public class boomScript : MonoBehaviour {
     }
 	
     void OnCollisionEnter(Collision other) {
+        if (canDestroy) return;
         Vector3 explosionPos = transform.position;
         Collider[] colliders = Physics.OverlapSphere(explosionPos, radius);
         foreach (Collider hit in colliders) {

@@ -25,9 +25,9 @@ public class bushTrigger : MonoBehaviour
                 bushSound.audio.Play();
             }
             treeMesh.GetComponent<MeshRenderer>().enabled = false;
+            Invoke("enableAgain", 10);
             if(particles == 0) {
                 bushParticles.Play();
-                Invoke("enableAgain", 10);
                 Invoke("disableParticles", 2);
             }
         }

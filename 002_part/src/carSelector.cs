@@ -177,8 +177,9 @@ public class carSelector : MonoBehaviour
 	{
 		green=blue=purple=gold=false;
 		colorToSet=true;
-		// Each band change starts one more endless coroutine, and none of them is ever stopped.
-		// They all lerp toward the same bgColor.
+		// Each band change stops the previous endless coroutine and starts one that lerps
+		// toward the new bgColor.
+		StopAllCoroutines();
 		StartCoroutine(colorShift());
 		setRarity();
 	}
@@ -392,9 +393,10 @@ public class carSelector : MonoBehaviour
 					// resolution.
 					glassDelta = touch.deltaPosition.x * dt / Screen.width;
 					// Vertical movement applies only when the swipe is mostly vertical.
-					// glassDeltaY is not reset until the next Began.
 					if(Mathf.Abs(touch.deltaPosition.y)>Mathf.Abs(touch.deltaPosition.x))
 						glassDeltaY = touch.deltaPosition.y * dt / Screen.width; 
+					else
+						glassDeltaY = 0;
 					mainCam.transform.localPosition=new Vector3(mainCam.transform.localPosition.x-glassDelta*10,mainCam.transform.localPosition.y-glassDeltaY*10,mainCam.transform.localPosition.z);
 					break;
 				case TouchPhase.Ended:

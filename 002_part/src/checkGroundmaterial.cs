@@ -51,6 +51,8 @@ public class checkGroundmaterial : MonoBehaviour
 				}
 				else if (getInfo1.collider.gameObject.tag == "water")
 				{
+					RRg2.enableEmission = false;
+					RRs2.enableEmission = false;
 				}
 				else if (getInfo1.collider.gameObject.tag == "sh1")
 				{
@@ -99,6 +101,8 @@ public class checkGroundmaterial : MonoBehaviour
 				}
 				else if (getInfo2.collider.gameObject.tag == "water")
 				{
+					RLg2.enableEmission = false;
+					RLs2.enableEmission = false;
 				}
 				else
 				{

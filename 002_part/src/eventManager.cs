@@ -87,6 +87,7 @@ public class eventManager : MonoBehaviour
 						// The police car appears 35 units ahead on z of the player's car.
 						policeCar.position=new Vector3(policeCar.position.x,policeCar.position.y,mainCar.position.z+35f);
 						trafficManager.GetComponent<trafficManager>().gameStarted=true;
+						break;
 									
 					}
 				}

@@ -219,6 +219,8 @@ namespace UnityEngine
 			return new Coroutine();
 		}
 
+		internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
 		static void Advance(Routine r)
 		{
 			r.frame = frame;
