@@ -156,14 +156,13 @@ public partial class CarExternalInput : MonoBehaviour
 	//activates the police cars so that they can move towards the player.
 	public virtual void activatePolice ()
 	{
-		bool a = true;
-		canMove = a;
+		canMove = true;
 		//sets the sound off
-		if (policeCarAudio.enabled == a)policeCarAudio.Play();
+		if (policeCarAudio.enabled)policeCarAudio.Play();
 	}
 	public virtual void Awake ()
 	{
-		m_CarControl = GetComponent(typeof(CarControl))as CarControl;
+		m_CarControl = GetComponent<CarControl>();
 		
 	}
 	
@@ -183,7 +182,7 @@ public partial class CarExternalInput : MonoBehaviour
 		//car makes soundplay
 		blubSound.audio.Play();
 		//spawns an oil drop behind the car
-		Instantiate(oilDrop,new Vector3(transform.position.x,transform.position.y, transform.position.z)+transform.forward *-2, Quaternion.identity);
+		Instantiate(oilDrop,transform.position+transform.forward *-2, Quaternion.identity);
 		//drop the next oil after two seconds
 		Invoke("dropOil",2);
 	}
@@ -786,7 +785,7 @@ public partial class CarExternalInput : MonoBehaviour
 			foreach (GameObject police in policeCars)
 			{
 				//if the distance between the policecar and the player is smaller than 3
-				if (Vector3.Distance(gameObject.transform.position,police.transform.position) < 3 && !((CarExternalInput)police.GetComponent(typeof(CarExternalInput))).carDestroyed && !GameOver)
+				if (Vector3.Distance(gameObject.transform.position,police.transform.position) < 3 && !police.GetComponent<CarExternalInput>().carDestroyed && !GameOver)
 				{
 					//if the player is the bus and the rocket is not launched yet
 					if (carNr ==28 && carCollection == 1 && !launchedRocket)
@@ -800,7 +799,7 @@ public partial class CarExternalInput : MonoBehaviour
 						else
 						{
 							//launch the rocket
-							Animator myAnim = (Animator)GameObject.FindGameObjectWithTag("rocketLauncher").GetComponent(typeof(Animator));
+							Animator myAnim = GameObject.FindGameObjectWithTag("rocketLauncher").GetComponent<Animator>();
 							myAnim.SetTrigger("launchRocket");
 							// The driving lock clears after 2 seconds, but the move only counts as
 							// used after 5 seconds.
@@ -820,7 +819,7 @@ public partial class CarExternalInput : MonoBehaviour
 						else
 						{
 							//start the boom animation
-							Animator myAnim = (Animator)GameObject.FindGameObjectWithTag("boomBus").GetComponent(typeof(Animator));
+							Animator myAnim = GameObject.FindGameObjectWithTag("boomBus").GetComponent<Animator>();
 							myAnim.SetTrigger("boomBus");
 							Invoke("setBoomingTrue",5);
 							isBooming = true;
@@ -904,9 +903,9 @@ public partial class CarExternalInput : MonoBehaviour
 					//exlode it after a delay in a seperate function to prevent the car flipping
 				Invoke("explodeCar",0.5f);
 				//blacken the car colour
-				if (carCollection ==  0)((Component)car[carNr]).gameObject.renderer.material.mainTexture = blackTex;
-				else if (carCollection ==  1)((Renderer)((Component)car2[carNr]).gameObject.GetComponentInChildren(typeof(Renderer))).material.mainTexture = blackTex;
-				else if (carCollection ==  2)((Component)car3[carNr]).gameObject.renderer.material.mainTexture = blackTex;
+				if (carCollection ==  0)car[carNr].gameObject.renderer.material.mainTexture = blackTex;
+				else if (carCollection ==  1)car2[carNr].GetComponentInChildren<Renderer>().material.mainTexture = blackTex;
+				else if (carCollection ==  2)car3[carNr].gameObject.renderer.material.mainTexture = blackTex;
 				
 				
 				

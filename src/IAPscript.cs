@@ -160,7 +160,7 @@ void msgFalse() {
 void OnGUI()
 {
     if (tekoop && ready && canShow) {
-        if (GUI.Button(new Rect(X - X / 7 - Y / 50, Y - X / 14 - Y / 50, X / 7, X / 14), string.Empty + items[itemPrize].isoCurrencySymbol + " " + items[itemPrize].priceInLocalCurrency.ToString("F2"), styleKoop))
+        if (GUI.Button(new Rect(X - X / 7 - Y / 50, Y - X / 14 - Y / 50, X / 7, X / 14), items[itemPrize].isoCurrencySymbol + " " + items[itemPrize].priceInLocalCurrency.ToString("F2"), styleKoop))
         {
         aantalItems = items.Length;
         if (carSelector.GetComponent<carSelector>().collection == 0) {
@@ -175,7 +175,7 @@ void OnGUI()
         }
     }
     if (showMsg) {
-        GUI.Box(new Rect(-X / 100, Y / 2 - Y / 20, X * 1.05f, Y / 10), string.Empty + msg, styleMsg);
+        GUI.Box(new Rect(-X / 100, Y / 2 - Y / 20, X * 1.05f, Y / 10), msg, styleMsg);
         }
 }
 }

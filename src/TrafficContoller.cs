@@ -88,7 +88,7 @@ public class TrafficContoller : MonoBehaviour
 	public  virtual void Awake()
 	{
 		// Fetched in Awake so it is ready before Start and the first Update use it.
-		m_CarControl = GetComponent(typeof(CarControl)) as CarControl;
+		m_CarControl = GetComponent<CarControl>();
 	}
 
 	public  virtual void Update()
@@ -157,8 +157,7 @@ public class TrafficContoller : MonoBehaviour
 	/// </summary>
 	public  virtual void giveSpeed(int speed)
 	{
-		CarControl carControl = (CarControl)GetComponent(typeof(CarControl));
-		carControl.maxSpeed = speed;
+		GetComponent<CarControl>().maxSpeed = speed;
 	}
 
 	public  virtual void stopCar()
@@ -305,5 +304,4 @@ public class TrafficContoller : MonoBehaviour
 			}
 		}
 	}
-	public virtual void Main(){}
 }

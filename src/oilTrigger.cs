@@ -26,32 +26,32 @@ public class oilTrigger : MonoBehaviour
 		{
 			// Values are read before being zeroed so resetValues can restore them. The police car
 			// loses grip and speed for 1 second, swat and army jeep for 0.5 seconds.
-			float frontSidewaysGrip = ((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip;
-			float rearSidewaysGrip =  ((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip;
-			float maxSpeed = ((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed;
+			float frontSidewaysGrip = other.GetComponent<CarControl>().frontSidewaysGrip;
+			float rearSidewaysGrip =  other.GetComponent<CarControl>().rearSidewaysGrip;
+			float maxSpeed = other.GetComponent<CarControl>().maxSpeed;
 			// A car still on a slick has them zeroed already; its running reset brings them back.
 			if (maxSpeed == 0) return;
 			
 			if (other.tag == "_policeCar")
 			{
-				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).StartCoroutine(resetValues(1f, other, frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+				other.GetComponent<CarControl>().frontSidewaysGrip = 0;
+				other.GetComponent<CarControl>().rearSidewaysGrip = 0;
+				other.GetComponent<CarControl>().maxSpeed = 0;
+				other.GetComponent<CarControl>().StartCoroutine(resetValues(1f, other, frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
 			}
 			if (other.tag == "_swat")
 			{
-				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+				other.GetComponent<CarControl>().frontSidewaysGrip = 0;
+				other.GetComponent<CarControl>().rearSidewaysGrip = 0;
+				other.GetComponent<CarControl>().maxSpeed = 0;
+				other.GetComponent<CarControl>().StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
 			}
 			if (other.tag == "_armyJeep")
 			{
-				((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = 0;
-				((CarControl)other.GetComponent(typeof(CarControl))).StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
+				other.GetComponent<CarControl>().frontSidewaysGrip = 0;
+				other.GetComponent<CarControl>().rearSidewaysGrip = 0;
+				other.GetComponent<CarControl>().maxSpeed = 0;
+				other.GetComponent<CarControl>().StartCoroutine(resetValues(0.5f, other,frontSidewaysGrip, rearSidewaysGrip, maxSpeed));
 			}
 		}
 	}
@@ -60,14 +60,13 @@ public class oilTrigger : MonoBehaviour
 	{
 		// This coroutine runs on the car, so it still ends after the slick is destroyed.
 		yield return new WaitForSeconds(waitTime);
-		((CarControl)other.GetComponent(typeof(CarControl))).frontSidewaysGrip = frontGrip;
-		((CarControl)other.GetComponent(typeof(CarControl))).rearSidewaysGrip = backGrip;
-		((CarControl)other.GetComponent(typeof(CarControl))).maxSpeed = speedMax;
+		other.GetComponent<CarControl>().frontSidewaysGrip = frontGrip;
+		other.GetComponent<CarControl>().rearSidewaysGrip = backGrip;
+		other.GetComponent<CarControl>().maxSpeed = speedMax;
 	}
 
 	public virtual void destroyOil()
 	{
 		Destroy(transform.gameObject);
 	}
-	public virtual void Main(){}
 }
