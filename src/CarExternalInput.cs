@@ -762,9 +762,9 @@ public partial class CarExternalInput : MonoBehaviour
 	{
 		//finds the directions he need to go to		
 		Vector3 diff = transform.InverseTransformPoint(new Vector3(carToFollow.position.x,transform.position.y,carToFollow.position.z));
-		float what = diff.x/diff.magnitude;
-		if (!turnCar)m_CarControl.steerInput = what;
-		else m_CarControl.steerInput = -what*3;
+		float steer = diff.x/diff.magnitude;
+		if (!turnCar)m_CarControl.steerInput = steer;
+		else m_CarControl.steerInput = -steer*3;
 	}
 	
 	//controcting all the police cars made obstacles and destroying if near player
