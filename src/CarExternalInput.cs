@@ -918,7 +918,7 @@ public partial class CarExternalInput : MonoBehaviour
 				//if it's a police car
 				
 				//if sound is really loud around the headon collisions its listenable from further away, so the sound will slow dwon and fade to make it realistic.
-				if (gameObject.active)StartCoroutine_Auto(pitchDown());
+				if (gameObject.active)StartCoroutine(pitchDown());
 				//alter the score of the player
 				guiObject.SendMessage("addScore",30);
 				//mark the car as destroyed

@@ -158,7 +158,6 @@ namespace UnityEngine
 		internal bool awoken, started;
 		public void Invoke(string method, float time) => Host.invokes.Add((this, method, Time.time + time));
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => Host.StartRoutine(this, routine);
 		public void StopAllCoroutines() => Host.StopRoutines(this);
 		public static void print(object message) => Debug.Log(message);
 	}
