@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//the rest of the car: its start, the values set when the run starts, and the time travel itself
+//the car's start, the values set when the run starts, and the time travel itself
 public partial class CarExternalInput
 {
 	public virtual void Start ()
