@@ -1,5 +1,4 @@
 // Stand-in for the engine's object model: Object, GameObject, Component, Transform, Behaviour, MonoBehaviour.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,8 +58,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour b && activeInHierarchy) Host.Wake(b);
 			return c;
 		}
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 		public T GetComponentInChildren<T>() where T : Component => GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 		public Renderer renderer => GetComponent<Renderer>();
 		public AudioSource audio => GetComponent<AudioSource>();
